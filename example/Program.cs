@@ -93,7 +93,7 @@ public static class Program
     }
 
     // one frame in Unity's order: physics step, bodies moved, then Update
-    public static void Frame()
+    static void Frame()
     {
         Time.time += Time.deltaTime;
         Send("FixedUpdate");
