@@ -12,7 +12,6 @@ public static class Program
 
     public static void Main()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.WriteLine(Load());
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -23,6 +22,7 @@ public static class Program
 
     public static string Load()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         SceneManager.scenes = new Action[] { Build };
         SceneManager.LoadSceneAsync(0);
         return Status();
