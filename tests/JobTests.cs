@@ -83,9 +83,12 @@ public class JobTests
     public void OpeningAGate()
     {
         Has(Play("hit Gate"), "estagio=0", "gates=0.00/0.00");
+        TextWriter output = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
-        Has(Play(firstGate), "estagio=1 clip=03", "key=False", "keys=0", "gates=-2.80/0.00");
+        string status = Play(firstGate);
+        Console.SetOut(output);
+        Has(status, "estagio=1 clip=03", "key=False", "keys=0", "gates=-2.80/0.00");
         Assert.Contains("Abriu", log.ToString());
     }
 
