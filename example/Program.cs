@@ -92,7 +92,7 @@ public static class Program
         }
     }
 
-    // one frame in Unity's order: physics step, bodies moved, then Update
+    // one frame in Unity's order: physics step, bodies moved, Update, then the coroutines
     static void Frame()
     {
         Time.time += Time.deltaTime;
@@ -106,6 +106,7 @@ public static class Program
             }
         }
         Send("Update");
+        Send("StepCoroutines");
         Input.keysDown.Clear();
     }
 

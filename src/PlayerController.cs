@@ -91,7 +91,8 @@ public class PlayerController : MonoBehaviour
             key = false;
             Destroy(gameObject.GetComponent<Transform>().GetChild(1).gameObject);
 
-            other.gameObject.GetComponent<Gate>().Abrir();
+            Gate gate = other.gameObject.GetComponent<Gate>();
+            gate.StartCoroutine(gate.Abrir());
             cameraMain.GetComponent<Roteiro>().PlayAudio(3);
 
             cameraMain.GetComponent<Roteiro>().AumentaEstagio();

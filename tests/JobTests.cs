@@ -88,8 +88,9 @@ public class JobTests
         Console.SetOut(log);
         string status = Play(firstGate);
         Console.SetOut(output);
-        Has(status, "estagio=1 clip=03", "key=False", "keys=0", "gates=-2.80/0.00");
+        Has(status, "estagio=1 clip=03", "key=False", "keys=0", "gates=0.00/0.00");
         Assert.Contains("Abriu", log.ToString());
+        Has(Program.Run("frames 190"), "gates=-2.80/0.00");
     }
 
     [Fact]
@@ -101,7 +102,8 @@ public class JobTests
     [Fact]
     public void LeavingTheFirstRoom()
     {
-        Has(Play(firstGate.Append("enter MudaFase0").ToArray()), "gates=0.00/0.00", "camera=(0.00, 2.00, -10.00)");
+        Has(Play(fakeKeys.Append("enter MudaFase0").ToArray()), "gates=0.00/0.00", "camera=(0.00, 2.00, -10.00)");
+        Has(Program.Run("frames 200"), "gates=0.00/0.00");
         Assert.NotNull(Find("OldGate"));
         Assert.Null(Find("MudaFase0"));
     }
@@ -119,7 +121,7 @@ public class JobTests
     [Fact]
     public void ClosingNarration()
     {
-        Has(Play(secondGate), "estagio=2", "gates=0.00/-2.80");
+        Has(Play(secondGate), "estagio=2");
         Has(Program.Run("frames 50"), "estagio=3 clip=09", "music=21");
         AudioSource music = Find("MainCamera").GetComponent<Roteiro>().audioSource1;
         Assert.False(music.isPlaying);
@@ -127,7 +129,7 @@ public class JobTests
         {
             Has(Program.Run("frames 50"), $"estagio={clip - 6} clip={clip}");
         }
-        Has(Program.Run("frames 25"), "end=False");
+        Has(Program.Run("frames 25"), "end=False", "gates=0.00/-2.80");
         Assert.True(music.isPlaying);
         Has(Program.Run("frames 40"), "end=True");
     }

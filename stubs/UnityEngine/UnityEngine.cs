@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine: only the members that the scripts and the example call.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -38,6 +39,51 @@ public class Component : Object
 
 public class MonoBehaviour : Component
 {
+    private List<IEnumerator> coroutines = new List<IEnumerator>();
+
+    // the first step runs at once, the others in the frames after
+    public void StartCoroutine(IEnumerator routine)
+    {
+        IEnumerator coroutine = Run(routine);
+        if (coroutine.MoveNext())
+        {
+            coroutines.Add(coroutine);
+        }
+    }
+
+    public void StopAllCoroutines()
+    {
+        coroutines.Clear();
+    }
+
+    // the host calls it after each frame's Update
+    public void StepCoroutines()
+    {
+        coroutines.RemoveAll(coroutine => !coroutine.MoveNext());
+    }
+
+    // a frame a step: the routine goes on when its wait is over, or the routine that it yields has ended
+    private static IEnumerator Run(IEnumerator routine)
+    {
+        while (routine.MoveNext())
+        {
+            if (routine.Current is WaitForSeconds wait)
+            {
+                for (float end = Time.time + wait.seconds; Time.time < end; )
+                {
+                    yield return null;
+                }
+            }
+            else
+            {
+                IEnumerator inner = Run((IEnumerator)routine.Current);
+                while (inner.MoveNext())
+                {
+                    yield return null;
+                }
+            }
+        }
+    }
 }
 
 public class GameObject : Object
@@ -248,8 +294,11 @@ public class AudioSource : Component
 
 public class WaitForSeconds
 {
+    public float seconds;
+
     public WaitForSeconds(float seconds)
     {
+        this.seconds = seconds;
     }
 }
 
