@@ -86,7 +86,7 @@ public class PlayerController : MonoBehaviour
         }
 
 
-        if(other.gameObject.tag == "Gate" & key == true)
+        if(other.gameObject.tag == "Gate" && key == true)
         {
             key = false;
             Destroy(gameObject.GetComponent<Transform>().GetChild(1).gameObject);
